@@ -1,0 +1,6 @@
+/// <summary>
+/// Callbacks taking zero, one or two arguments, distinguished by generic arity.
+/// </summary>
+public delegate void Callback();
+public delegate void Callback<T>(T arg1);
+public delegate void Callback<T, U>(T arg1, U arg2);

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class DownloadInfo : GameResource {
+
+    public DownloadInfo() {
+    
+    }
+
+    public int Version {
+        get;
+        set;
+    }
+
+
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class DownloadSetInfo: GameResource {
+
+    public DownloadSetInfo() {
+    
+    }
+
+    public int Version {
+        get;
+        set;
+    }
+
+
+
+}

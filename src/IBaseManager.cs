@@ -1,0 +1,11 @@
+using System;
+
+public abstract class IBaseManager {
+    public Guid Id;
+
+    protected IBaseManager() {
+
+    }
+  
+
+}
