@@ -44,8 +44,7 @@ public class Player
 
         public void Save()
         {
-            // It saves under a fixed file name and not under DataType.player_setting_saved, which
-            // GameManager loads.
+            // The fixed file name is DataType.player_setting_saved, the file GameManager loads.
             DataManager.serializeObjectToFile(this, playerSettingFileName);
         }
 
