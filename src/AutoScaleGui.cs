@@ -44,7 +44,7 @@ public class AutoScaleMenu : MonoBehaviour {
     public GUISkin DefaultGUISkin;
     public GameManager gameManager;
 
-    internal List<RalvevanGUIMenuItem> buttons;
+    internal List<RalvevanGUIMenuItem> buttons = new List<RalvevanGUIMenuItem>();
     internal string MenuTitle;
 
     public AutoScaleMenu()
@@ -63,6 +63,7 @@ public class AutoScaleMenu : MonoBehaviour {
 	}
 
 	public void OnGUI () {
+		drawGui(new RalvevanGUIMenu(1f, buttons, 200, 40, 10, 5, 0, 40));
 	}
 
     /// <summary>
@@ -102,6 +103,8 @@ public class AutoScaleMenu : MonoBehaviour {
 		// added to its height, so the footer extends below the centred area.
 		GUI.BeginGroup (new Rect (Screen.width / 2 - groupWidth / 2, Screen.height / 2 - groupheight / 2, groupWidth, groupheight + Hfooter));
 
+		// The title takes the row left free above the first button.
+		GUI.Label(new Rect(margin, Hheader, w, h), CenterContent);
 
 		foreach(RalvevanGUIMenuItem _element in _guiMenu.GUIMenuItems)
 		{

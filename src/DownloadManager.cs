@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class DownloadManager{
 
-    private string entripointUrl = "http://downloads.example/test/endpoint.ep";
+    private string entripointUrl = GameSettingsManager.EntryPoint_RemotePath;
 	
     private WWW activeDownload;  
     private int counter = 0;

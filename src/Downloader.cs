@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class Downloader : MonoBehaviour
 {
-    public DownloadHelper downloadHelper;
+    public DownloadHelper downloadHelper = new DownloadHelper();
     private DownloadManager downloadManager;
 
     /// <summary>

@@ -19,7 +19,7 @@ public class EventSoundCode : BaseSoundBehaviour {
         base.Update();
 	}
 
-    private void PlaySound()
+    private void PlaySound(ActionButtons actionButton)
     {
         Debug.LogWarning("Sound.");
         audio.PlayOneShot(Sound);
@@ -43,12 +43,12 @@ public class EventSoundCode : BaseSoundBehaviour {
 
     private void addListener()
     {
-        Messenger.AddListener(RegisteredEvents.GUI_button_pressed.ToString(), PlaySound);
+        Messenger<ActionButtons>.AddListener(RegisteredEvents.GUI_button_pressed.ToString(), PlaySound);
     }
 
     private void removeListener()
     {
-        Messenger.RemoveListener(RegisteredEvents.GUI_button_pressed.ToString(), PlaySound);
+        Messenger<ActionButtons>.RemoveListener(RegisteredEvents.GUI_button_pressed.ToString(), PlaySound);
     }
 
 

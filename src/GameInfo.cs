@@ -5,13 +5,8 @@ public sealed class GameInfo
     public string Name { get; set; }
     public string Version { get; set; }
 
-    /// <summary>
-    /// The constructor assigns _instance itself to the loaded template, but the getter then
-    /// overwrites _instance with this new, empty object.
-    /// </summary>
     private GameInfo()
     {
-        _instance = DataManager.LoadResourceTemplate(DataType.game_info_template, this.GetType()) as GameInfo;
     }
 
     private static GameInfo _instance;
@@ -27,7 +22,7 @@ public sealed class GameInfo
                 {
                     if (_instance == null)
                     {
-                        _instance = new GameInfo();
+                        _instance = DataManager.LoadResourceTemplate(DataType.game_info_template, typeof(GameInfo)) as GameInfo;
                     }
                 }
             }

@@ -24,6 +24,7 @@ public static class GameSettingsManager {
     private static String entryPointLocalFile="/endpoint.ep";
 
     private static String gameDataVersion_RemotePath = "http://downloads.example/test/updateVersion";
+    private static String entryPoint_RemotePath = "http://downloads.example/test/endpoint.ep";
 
     //GET & SET 
     public static String GameVersion {
@@ -88,6 +89,11 @@ public static class GameSettingsManager {
     public static String GameDataVersion_RemotePath {
         get { return gameDataVersion_RemotePath; }
         set { gameDataVersion_RemotePath = value; }
+    }
+
+    public static String EntryPoint_RemotePath {
+        get { return entryPoint_RemotePath; }
+        set { entryPoint_RemotePath = value; }
     }
 
     #region Methods

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 /// </summary>
 public class ICDownloader : MonoBehaviour
 {
-	DownloadHelper downloadHelper;
+	DownloadHelper downloadHelper = new DownloadHelper();
 	DownloadManager downloadManager;
 
     string inactiveText = string.Empty;

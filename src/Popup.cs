@@ -245,6 +245,8 @@ public class Popup : MonoBehaviour
 	
 	private void AddListeners()
 	{
+		Messenger<string, bool>.AddListener(RegisteredEvents.open_popup.ToString(), PrepareContent);
+		Messenger.AddListener(RegisteredEvents.close_popup.ToString(), ClosePopup);
 	}
 	
 	
@@ -258,6 +260,7 @@ public class Popup : MonoBehaviour
 	void OnDestroy()
 	{
 		Messenger<string, bool>.RemoveListener(RegisteredEvents.open_popup.ToString(),  PrepareContent);
+		Messenger.RemoveListener(RegisteredEvents.close_popup.ToString(), ClosePopup);
 		FingerGestures.OnFingerMoveBegin -= FingerGestures_OnFingerMoveBegin;
 		FingerGestures.OnFingerMove -= FingerGestures_OnFingerMove;
 		FingerGestures.OnFingerMoveEnd -= FingerGestures_OnFingerMoveEnd;

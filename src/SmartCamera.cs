@@ -14,11 +14,12 @@ public class SmartCamera : MonoBehaviour
 	public float cameraMoveSpeed = 0.8f;
 	
 	private Vector3 prevPosition = Vector3.zero;
+	private Vector3 startPosition;
 	
 	// Use this for initialization
 	void Start ()
 	{
-	
+		startPosition = (Object.FindObjectOfType(typeof(Camera)) as Camera).transform.position;
 	}
 	// Update is called once per frame
 	void Update ()
@@ -46,10 +47,22 @@ public class SmartCamera : MonoBehaviour
 		prevPosition = actualPos;
 	}
 	
+	/// <summary>
+	/// Puts the camera back where it stood at Start.
+	/// </summary>
+	void ResetCamera()
+	{
+		Camera _camera = Object.FindObjectOfType(typeof(Camera)) as Camera;
+		
+		_camera.transform.position = startPosition;
+	}
+	
 	void OnEnable()
 	{
+		Messenger.AddListener(RegisteredEvents.camera_reset.ToString(), ResetCamera);
 	}
 	void OnDisable()
 	{
+		Messenger.RemoveListener(RegisteredEvents.camera_reset.ToString(), ResetCamera);
 	}
 }

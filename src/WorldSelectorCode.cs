@@ -183,10 +183,23 @@ public class WorldSelectorCode : MonoBehaviour {
 
     private void OnEnable()
     {
+        Messenger.AddListener(RegisteredEvents.change_gamestatus.ToString(), OnChangeStatus);
     }
 
     private void OnDisable()
     {
+        Messenger.RemoveListener(RegisteredEvents.change_gamestatus.ToString(), OnChangeStatus);
+    }
+
+    /// <summary>
+    /// The world pages are shown while a level is chosen and hidden in every other state.
+    /// </summary>
+    private void OnChangeStatus()
+    {
+        if (GameState.ActualGameStatus == GameStates.Level_selection)
+            Messenger.Invoke("SelectLevelMenu_SetVisible");
+        else
+            Messenger.Invoke("SelectLevelMenu_SetUnvisible");
     }
 
 

@@ -15,6 +15,8 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected static readonly string Assets = findAssets();
+    private static readonly string remoteVersion = GameSettingsManager.GameDataVersion_RemotePath;
+    private static readonly string remoteEntryPoint = GameSettingsManager.EntryPoint_RemotePath;
     protected readonly string Documents = Directory.CreateTempSubdirectory("jigsaw-test").FullName;
 
     protected GameTest()
@@ -42,9 +44,11 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = Documents;
         Screen.width = 1024;
         Screen.height = 768;
+        GameSettingsManager.GameDataVersion_RemotePath = remoteVersion;
+        GameSettingsManager.EntryPoint_RemotePath = remoteEntryPoint;
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         EngineHost.Reset();
         Directory.Delete(Documents, true);
@@ -192,6 +196,13 @@ public abstract class GameTest : IDisposable
     protected static string Text(string objectName)
     {
         return GameObject.Find(objectName).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>Taps the middle of what GUI or GUILayout drew with that text in the last frame.</summary>
+    protected static void TapGui(string text)
+    {
+        Rect r = EngineHost.GuiItems.First(item => item.Key == text).Value;
+        EngineHost.Tap(r.x + r.width / 2, Screen.height - (r.y + r.height / 2));
     }
 
     protected static void Press(ActionButtons action)

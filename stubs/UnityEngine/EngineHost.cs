@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -308,6 +309,19 @@ namespace UnityEngine
             return map[original];
         }
 
+        /// <summary>
+        /// A component made as the engine makes it: with its parameterless constructor where it
+        /// has one, else with no constructor run.
+        /// </summary>
+        internal static Component Create(Type type)
+        {
+            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null)
+                return (Component)Activator.CreateInstance(type, true);
+            Component c = (Component)RuntimeHelpers.GetUninitializedObject(type);
+            if (c is Behaviour) ((Behaviour)c).enabled = true;
+            return c;
+        }
+
         private static GameObject copyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(source.name, false);
@@ -322,7 +336,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                Component cc = Create(c.GetType());
                 copy.Attach(cc);
                 map[c] = cc;
             }

@@ -163,7 +163,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            Component c = EngineHost.Create(type);
             Attach(c);
             if (!isAsset && c is MonoBehaviour) EngineHost.Wake((MonoBehaviour)c);
             return c;
