@@ -97,8 +97,10 @@ public abstract class GameTest : IDisposable
         {
             GameObject go = new GameObject("SoundManager");
             go.tag = "SoundManager";
-            go.AddComponent<AudioSource>();
-            go.AddComponent<SoundManager>();
+            SoundManager sound = go.AddComponent<SoundManager>();
+            sound.AudioMainMusic = new AudioClip();
+            sound.InGameMusic = new AudioClip();
+            go.AddComponent<AudioSource>().clip = sound.AudioMainMusic;
             return go;
         });
         GameManager gameManager = null;
@@ -140,18 +142,22 @@ public abstract class GameTest : IDisposable
         return puzzle;
     }
 
-    /// <summary>A level tile as the LevelItemTemplate prefab holds it, for a level of the template.</summary>
+    /// <summary>A level tile as the LevelItemTemplate prefab holds it.</summary>
+    protected static ICLevelItem NewLevelItem(string name)
+    {
+        ICLevelItem item = Add<ICLevelItem>(name);
+        AddChild<UILabel>(item, "01_LevelName");
+        AddChild<UILabel>(item, "02_LevelStatus");
+        AddChild<UITexture>(item, "03_LevelePreview");
+        AddChild<UILabel>(item, "05_LevelInfo");
+        return item;
+    }
+
+    /// <summary>The tile of a level of the template.</summary>
     protected static ICLevelItem AddLevelItem(string levelId)
     {
         ICLevelItem item = null;
-        EngineHost.Build(() =>
-        {
-            item = Add<ICLevelItem>("Level " + levelId);
-            AddChild<UILabel>(item, "01_LevelName");
-            AddChild<UILabel>(item, "02_LevelStatus");
-            AddChild<UITexture>(item, "03_LevelePreview");
-            AddChild<UILabel>(item, "05_LevelInfo");
-        });
+        EngineHost.Build(() => item = NewLevelItem("Level " + levelId));
         item.InitElementWithLevelInfo(new LevelManager().GetLevelById(levelId));
         return item;
     }
