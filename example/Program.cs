@@ -202,7 +202,6 @@ static class Program
             sound.InGameMusic = new AudioClip { name = "game music" };
             sound.PiecePlacedClip = new AudioClip { name = "piece placed" };
             audio.clip = sound.AudioMainMusic;
-            audio.Play();
             return go;
         });
         EngineHost.Prefabs["LevelSelector"] = EngineHost.Asset(() =>

@@ -82,17 +82,16 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its volume and clip; Play and Stop set isPlaying, and each PlayOneShot is recorded.
+    /// Keeps its volume and clip; nothing is played, and each PlayOneShot is recorded.
     /// </summary>
     public class AudioSource : Behaviour
     {
         public float volume = 1f;
         public AudioClip clip;
-        public bool isPlaying;
         public readonly List<AudioClip> oneShotsPlayed = new List<AudioClip>();
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) { oneShotsPlayed.Add(clip); }
     }
 
