@@ -52,6 +52,8 @@ static class Program
             try
             {
                 run(words, line.Trim().Substring(words[0].Length).Trim());
+                // One more frame, so what the last one changed is on screen.
+                EngineHost.Frame();
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
