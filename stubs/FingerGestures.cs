@@ -9,8 +9,6 @@ public class FingerGestures : MonoBehaviour
     {
         Right,
         Left,
-        Up,
-        Down,
     }
 
     public delegate void SwipeEventHandler(int fingerIndex, Vector2 startPos, SwipeDirection direction, float velocity);

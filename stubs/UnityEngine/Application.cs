@@ -67,7 +67,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         A,
         Q,
         S,
@@ -78,14 +77,10 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled,
     }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -183,7 +178,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Fetches at once: file:// from disk, http:// and https:// over the network. A failed fetch
-    /// leaves text and bytes empty and says why in error.
+    /// leaves text and bytes empty.
     /// </summary>
     public class WWW
     {
@@ -191,7 +186,6 @@ namespace UnityEngine
 
         public readonly string url;
         public readonly byte[] bytes = new byte[0];
-        public readonly string error;
 
         public WWW(string url)
         {
@@ -211,7 +205,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                error = e.Message;
+                Debug.LogWarning("WWW " + url + ": " + e.Message);
             }
         }
 

@@ -259,8 +259,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
