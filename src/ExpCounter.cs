@@ -58,6 +58,11 @@ public class ExpCounter : MonoBehaviour
 				puzzleProgress = 0.0f;
 		}
 	
+		private void ResetInfo(string levelName)
+		{
+				ResetInfo();
+		}
+	
 		private void IncrementCounter(GameObject piece)
 		{
 		}
@@ -76,7 +81,7 @@ public class ExpCounter : MonoBehaviour
 		/// </summary>
 		void OnEnable()
 		{
-				Messenger.AddListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
+				Messenger<string>.AddListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
 				Messenger<GameObject>.AddListener (RegisteredEvents.puzzle_piece_placed.ToString (), IncrementCounter);
 				Messenger.AddListener (RegisteredEvents.level_reset.ToString (), ResetInfo);
 				Messenger<PuzzleInfo>.AddListener (RegisteredEvents.puzzle_info_update.ToString (), UpdateInfo);
@@ -84,7 +89,7 @@ public class ExpCounter : MonoBehaviour
 		
 		void OnDisable()
 		{
-				Messenger.RemoveListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
+				Messenger<string>.RemoveListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
 				Messenger<GameObject>.RemoveListener (RegisteredEvents.puzzle_piece_placed.ToString (), IncrementCounter);
 				Messenger.RemoveListener (RegisteredEvents.level_reset.ToString (), ResetInfo);
 				Messenger<PuzzleInfo>.RemoveListener (RegisteredEvents.puzzle_info_update.ToString (), UpdateInfo);

@@ -252,6 +252,7 @@ public class GameManager : MonoBehaviour
             case (ActionButtons.pause_next_level):
                 Debug.Log("Scelto next level -> chiamo evento game_goto_next_level e GameState.ScopeGameStatus = " + GameState.ScopeGameStatus);
                 GameState.ChangeScopeStatus(GameStates.GoTo_Next_Level);
+                LightSetIntensity(LightIntensityInGame);
                 Messenger.Invoke(RegisteredEvents.game_goto_next_level.ToString());
                 GameState.ChangeStatus(GameStates.Level_selection);
                 break;

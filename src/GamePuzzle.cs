@@ -22,7 +22,8 @@ public class GamePuzzle : MonoBehaviour
     private GameObject activePiece;
     private Vector3 catchOffset;
     private float pieceWidth;
-    private float startTime;
+    // Time spent in Playng since the level was laid out, so pauses are left out.
+    private float playTime;
     private bool isToReset;
 
     public void SetCustomLevel(GameLevel gameLevel)
@@ -48,6 +49,7 @@ public class GamePuzzle : MonoBehaviour
             return;
         }
 
+        playTime += Time.deltaTime;
         if (activePiece == null)
         {
             if (Input.GetMouseButtonDown(0))
@@ -97,7 +99,7 @@ public class GamePuzzle : MonoBehaviour
             }
         }
 
-        startTime = Time.time;
+        playTime = 0;
         sendInfo();
     }
 
@@ -147,7 +149,7 @@ public class GamePuzzle : MonoBehaviour
 
         if (placedPieces.Count == pieces.Count)
         {
-            GameState.ResolvedTime = Time.time - startTime;
+            GameState.ResolvedTime = playTime;
             Messenger<GameLevel, int>.Invoke(RegisteredEvents.level_completed.ToString(), level, placedPieces.Count);
         }
     }

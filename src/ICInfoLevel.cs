@@ -35,6 +35,11 @@ public class ICInfoLevel : MonoBehaviour {
 		puzzleProgress = 0;
 	}
 	
+	void ResetInfo(string levelName)
+	{
+		ResetInfo();
+	}
+	
 	void IncrementCounter(GameObject piece)
 	{
 	}
@@ -53,7 +58,7 @@ public class ICInfoLevel : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
-		Messenger.AddListener(RegisteredEvents.level_charge.ToString(), ResetInfo);
+		Messenger<string>.AddListener(RegisteredEvents.level_charge.ToString(), ResetInfo);
 		Messenger<GameObject>.AddListener(RegisteredEvents.puzzle_piece_placed.ToString(), IncrementCounter);		
 		Messenger.AddListener(RegisteredEvents.level_reset.ToString(), ResetInfo);
 		Messenger<PuzzleInfo>.AddListener(RegisteredEvents.puzzle_info_update.ToString(), UpdateInfo);
@@ -61,7 +66,7 @@ public class ICInfoLevel : MonoBehaviour {
 
 	void OnDisable()
 	{
-		Messenger.RemoveListener(RegisteredEvents.level_charge.ToString(), ResetInfo);
+		Messenger<string>.RemoveListener(RegisteredEvents.level_charge.ToString(), ResetInfo);
 		Messenger<GameObject>.RemoveListener(RegisteredEvents.puzzle_piece_placed.ToString(), IncrementCounter);		
 		Messenger.RemoveListener(RegisteredEvents.level_reset.ToString(), ResetInfo);
 		Messenger<PuzzleInfo>.RemoveListener(RegisteredEvents.puzzle_info_update.ToString(), UpdateInfo);

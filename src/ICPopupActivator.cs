@@ -54,6 +54,8 @@ public class ICPopupActivator : MonoBehaviour {
 		// An empty InfoContent is the fallback when the scope state has no content case.
 		info = new InfoContent();
 		text.text = string.Empty;
+		link.externalLink = string.Empty;
+		img.mainTexture = null;
 		
 		try
 		{
@@ -120,8 +122,6 @@ public class ICPopupActivator : MonoBehaviour {
                     	text.text += content.TextContent + System.Environment.NewLine;
 					}
 					else{
-						// The link is never cleared between openings, so a link from an earlier
-						// popup stays if the new content has none.
 						link.externalLink = content.WWWLink;
 					}
 					

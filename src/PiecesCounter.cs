@@ -44,6 +44,11 @@ public class PiecesCounter : MonoBehaviour
 				puzzleProgress = 0.0f;
 		}
 
+		private void ResetInfo (string levelName)
+		{
+				ResetInfo ();
+		}
+
 		private void IncrementCounter (GameObject piece)
 		{
 		}
@@ -62,14 +67,14 @@ public class PiecesCounter : MonoBehaviour
 		/// </summary>
 		void OnEnable ()
 		{
-				Messenger.AddListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
+				Messenger<string>.AddListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
 				Messenger<GameObject>.AddListener (RegisteredEvents.puzzle_piece_placed.ToString (), IncrementCounter);
 				Messenger.AddListener (RegisteredEvents.level_reset.ToString (), ResetInfo);
 				Messenger<PuzzleInfo>.AddListener (RegisteredEvents.puzzle_info_update.ToString (), UpdateInfo);
 		}
 		void OnDisable ()
 		{
-				Messenger.RemoveListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
+				Messenger<string>.RemoveListener (RegisteredEvents.level_charge.ToString (), ResetInfo);
 				Messenger<GameObject>.RemoveListener (RegisteredEvents.puzzle_piece_placed.ToString (), IncrementCounter);
 				Messenger.RemoveListener (RegisteredEvents.level_reset.ToString (), ResetInfo);
 				Messenger<PuzzleInfo>.RemoveListener (RegisteredEvents.puzzle_info_update.ToString (), UpdateInfo);

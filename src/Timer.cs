@@ -32,6 +32,8 @@ public class Timer : MonoBehaviour
 		{
 				chargeResource ();
 				time = 0.0f;
+				storedTime = 0.0f;
+				isToStoreTime = false;
 
 				// Reset first so a mode change is picked up when Init runs again after level_reset
 				// or set_timer.

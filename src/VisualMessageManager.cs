@@ -28,6 +28,7 @@ public class VisualMessageManager : AutoScaleMenu
 				// completed!!!" on two lines.
 				MenuTitle = nPieces.ToString () + " pieces placed." + Environment.NewLine + "Level " + gameLevel.Id + " completed!!!";
 
+				guiTexture.texture = Win;
 				GameState.ChangeStatus (GameStates.Level_completed_start);
 		}
 		
