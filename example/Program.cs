@@ -30,30 +30,18 @@ static class Program
             GameSettingsManager.EntryPoint_RemotePath = args[0].TrimEnd('/') + "/endpoint.ep";
         }
 
-        registerPrefabs();
-        EngineHost.Scenes["title"] = buildTitle;
-        EngineHost.Scenes["MainMenu"] = buildMainMenu;
-        EngineHost.Scenes["Game"] = buildGame;
-        EngineHost.Scenes["Update"] = buildUpdate;
-        EngineHost.LoadScene("title");
-        EngineHost.Frame();
-        // The title's animation ends with this event.
-        GameObject.Find("title").SendMessage("GoToMainMenu", "title animation");
-        EngineHost.Frames(0.5f);
+        StartGame();
         show();
 
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
             Console.WriteLine("> " + line);
-            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
-            if (words[0] == "quit") break;
+            if (line.Trim() == string.Empty) continue;
+            if (line.Trim() == "quit") break;
             try
             {
-                run(words, line.Trim().Substring(words[0].Length).Trim());
-                // One more frame, so what the last one changed is on screen.
-                EngineHost.Frame();
+                Run(line);
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
@@ -64,8 +52,26 @@ static class Program
         }
     }
 
-    static void run(string[] words, string rest)
+    /// <summary>The title scene, then the main menu once the title's animation has ended.</summary>
+    internal static void StartGame()
     {
+        RegisterPrefabs();
+        EngineHost.Scenes["title"] = buildTitle;
+        EngineHost.Scenes["MainMenu"] = buildMainMenu;
+        EngineHost.Scenes["Game"] = buildGame;
+        EngineHost.Scenes["Update"] = buildUpdate;
+        EngineHost.LoadScene("title");
+        EngineHost.Frame();
+        // The title's animation ends with this event.
+        GameObject.Find("title").SendMessage("GoToMainMenu", "title animation");
+        EngineHost.Frames(0.5f);
+    }
+
+    /// <summary>One typed command, then one more frame, so what the last one changed is on screen.</summary>
+    internal static void Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string rest = line.Trim().Substring(words[0].Length).Trim();
         switch (words[0])
         {
             case "click":
@@ -90,6 +96,7 @@ static class Program
             default:
                 throw new FormatException();
         }
+        EngineHost.Frame();
     }
 
     /// <summary>An object of that name that is not moved off screen.</summary>
@@ -107,7 +114,8 @@ static class Program
 
     /// <summary>
     /// The scene and state; labels of menus not moved off screen; GUI texts; what GUI drew, with
-    /// the point to tap; the pieces not yet in place; URLs opened, posts sent, a quit.
+    /// the point to tap; the pieces not yet in place; windows faded in; the music and the sounds
+    /// played since the last line; URLs opened, posts sent, a quit.
     /// </summary>
     static void show()
     {
@@ -130,10 +138,24 @@ static class Program
             {
                 Transform piece = puzzle.transform.GetChild(i);
                 string at = (int)piece.position.x + "," + (int)piece.position.y;
-                if (piece.name != "Piece " + at) loose.Add("  " + piece.name + " at " + at.Replace(',', ' '));
+                Rect part = piece.GetComponent<UITexture>().uvRect;
+                if (piece.name != "Piece " + at)
+                    loose.Add("  " + piece.name + " at " + at.Replace(',', ' ') + ", picture part " + point(part.x, part.y) + " to " + point(part.x + part.width, part.y + part.height));
             }
             Console.WriteLine("  pieces " + puzzle.transform.childCount + ", in place " + (puzzle.transform.childCount - loose.Count));
             loose.ForEach(Console.WriteLine);
+        }
+
+        foreach (TweenAlpha fade in UnityEngine.Object.FindSceneObjectsOfType(typeof(TweenAlpha)))
+            if (fade.GetComponentInChildren<UIWidget>().alpha > 0)
+                Console.WriteLine("  window " + fade.name + ", alpha " + fade.GetComponentInChildren<UIWidget>().alpha.ToString("0.00", CultureInfo.InvariantCulture));
+        GameObject music = GameObject.FindWithTag("SoundManager");
+        if (music)
+            Console.WriteLine("  music " + music.audio.clip.name + ", volume " + music.audio.volume.ToString("0.00", CultureInfo.InvariantCulture));
+        foreach (AudioSource source in UnityEngine.Object.FindSceneObjectsOfType(typeof(AudioSource)))
+        {
+            source.oneShotsPlayed.ForEach(clip => Console.WriteLine("  sound " + clip.name));
+            source.oneShotsPlayed.Clear();
         }
 
         for (; urlsShown < EngineHost.OpenedUrls.Count; urlsShown++)
@@ -142,6 +164,11 @@ static class Program
             Console.WriteLine("  posted on " + SocialPost.Sent[postsShown].Network + " with a picture of " + SocialPost.Sent[postsShown].Image.Length + " bytes: " + oneLine(SocialPost.Sent[postsShown].Text));
         if (EngineHost.QuitRequested)
             Console.WriteLine("  quit");
+    }
+
+    static string point(float x, float y)
+    {
+        return x.ToString("0.00", CultureInfo.InvariantCulture) + "," + y.ToString("0.00", CultureInfo.InvariantCulture);
     }
 
     static string path(Transform t)
@@ -192,7 +219,7 @@ static class Program
         return go;
     }
 
-    static void registerPrefabs()
+    internal static void RegisterPrefabs()
     {
         soundManager = EngineHost.Asset(() =>
         {
@@ -229,7 +256,7 @@ static class Program
         EngineHost.Prefabs["Prefabs/Effects/Explosion/Explosion"] = EngineHost.Asset(() => new GameObject("Explosion"));
     }
 
-    static void addGameManager()
+    internal static void AddGameManager()
     {
         new GameObject("GameManager").AddComponent<GameManager>().SoundManager = soundManager.transform;
     }
@@ -299,12 +326,21 @@ static class Program
         label(modal, "Link", "Open link").gameObject.AddComponent<ICButtonExtLink>();
         button(modal, "Close", ActionButtons.popup_close);
         label(root, "LogLabel", string.Empty).transform.localPosition = new Vector3(-5000, 0, 0);
+
+        // The fading windows of the keys A and S (modal) and Q and W (loading), and the click sound.
+        ICModalWindow window = child(root, "ModalWindow").AddComponent<ICModalWindow>();
+        window.RootPanel = window.gameObject;
+        window.Background = child(window.gameObject, "Background").AddComponent<UISprite>();
+        child(root, "Loading").AddComponent<UIWidget>().gameObject.AddComponent<ICLoading>();
+        GameObject click = child(root, "ClickSound");
+        click.AddComponent<AudioSource>();
+        click.AddComponent<EventSoundCode>().Sound = new AudioClip { name = "click" };
         root.AddComponent<ICGUIManager>();
     }
 
     static void buildMainMenu()
     {
-        addGameManager();
+        AddGameManager();
         new GameObject("Initializer").AddComponent<Initializer>();
         GameObject update = guiTexture("Update", 0.9f, 0.1f);
         update.AddComponent<GoToUpdate>();
@@ -314,18 +350,21 @@ static class Program
 
     static void buildGame()
     {
-        addGameManager();
+        AddGameManager();
         new GameObject("GamePuzzle").AddComponent<GamePuzzle>();
         new GameObject("ZoomCamera").AddComponent<Camera>().gameObject.AddComponent<CameraZoom>();
         new GameObject("Light").AddComponent<Light>();
-        guiTexture("Message", 0.5f, 0.5f).AddComponent<VisualMessageManager>();
+        // Missing art: the win and lose pictures are blank.
+        VisualMessageManager message = guiTexture("Message", 0.5f, 0.5f).AddComponent<VisualMessageManager>();
+        message.Win = new Texture2D(2, 2) { name = "Win" };
+        message.Lose = new Texture2D(2, 2) { name = "Lose" };
         new GameObject("WinnerEmitter").AddComponent<ParticleEmitter>().gameObject.AddComponent<WinnerEmitter>();
-        new GameObject("Experience").AddComponent<GUIText>().gameObject.AddComponent<ExpCounter>();
+        new GameObject("ExpCounter").AddComponent<GUIText>().gameObject.AddComponent<ExpCounter>();
     }
 
     static void buildUpdate()
     {
-        addGameManager();
+        AddGameManager();
         ICDownloader downloader = new GameObject("Downloader").AddComponent<ICDownloader>();
         downloader.ProgressBar = child(downloader.gameObject, "ProgressBar").AddComponent<UISlider>();
         downloader.ProgressBarPercent = label(downloader.gameObject, "Percent", string.Empty);

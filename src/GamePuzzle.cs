@@ -90,7 +90,11 @@ public class GamePuzzle : MonoBehaviour
             {
                 Vector3 home = corner + new Vector3((column + 0.5f) * pieceWidth, (row + 0.5f) * pieceHeight, 0);
                 GameObject piece = new GameObject("Piece " + (int)home.x + "," + (int)home.y);
-                piece.AddComponent<Collider>();
+                piece.AddComponent<BoxCollider>();
+                // Each piece shows its own part of the picture.
+                UITexture part = piece.AddComponent<UITexture>();
+                part.mainTexture = image;
+                part.uvRect = new Rect((float)column / columns, (float)row / rows, 1f / columns, 1f / rows);
                 piece.transform.parent = transform;
                 piece.transform.localScale = new Vector3(pieceWidth, pieceHeight, 1);
                 piece.transform.position = scatter(home, pieceHeight);

@@ -19,7 +19,7 @@ public class FingerGestures : MonoBehaviour
     public static event FingerMoveEventHandler OnFingerMove;
     public static event FingerMoveEventHandler OnFingerMoveEnd;
 
-    public float minSwipeDistance = 50f;
+    private float minSwipeDistance = 50f;
 
     private Vector2 startPos;
     private Vector2 lastPos;

@@ -22,6 +22,8 @@ public class UILabel : UIWidget
 public class UITexture : UIWidget
 {
     public Texture mainTexture;
+    /// <summary>The part of the texture shown, 0 to 1 from the bottom left.</summary>
+    public Rect uvRect = new Rect(0, 0, 1, 1);
 
     /// <summary>Sizes the widget to its texture in NGUI; nothing is drawn here.</summary>
     public void MakePixelPerfect()
@@ -34,7 +36,6 @@ public class UISprite : UIWidget
     public enum Type
     {
         Simple,
-        Sliced,
         Tiled,
     }
 
@@ -43,7 +44,6 @@ public class UISprite : UIWidget
 
 public class UISlicedSprite : UISprite
 {
-    public override Type type { get { return Type.Sliced; } }
 }
 
 public class UIRoot : MonoBehaviour
@@ -65,7 +65,7 @@ public class TweenPosition : MonoBehaviour
 /// </summary>
 public class UITable : MonoBehaviour
 {
-    public float cellWidth = 200f;
+    private float cellWidth = 200f;
 
     void Start()
     {

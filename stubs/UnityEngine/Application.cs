@@ -105,19 +105,19 @@ namespace UnityEngine
             return touches[index];
         }
 
-        public static void SetMouseButton(int button, bool held)
+        internal static void SetMouseButton(int button, bool held)
         {
             if (held) buttons.Add(button); else buttons.Remove(button);
         }
 
-        public static void SetKey(KeyCode key, bool held)
+        internal static void SetKey(KeyCode key, bool held)
         {
             if (held) keys.Add(key); else keys.Remove(key);
         }
 
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !buttonsBefore.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && buttonsBefore.Contains(button); }
+        internal static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && buttonsBefore.Contains(button); }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
 
         internal static void EndFrame()

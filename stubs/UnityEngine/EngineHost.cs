@@ -30,7 +30,7 @@ namespace UnityEngine
         public static bool QuitRequested;
         /// <summary>A scene asked for with Application.LoadLevel and not yet loaded.</summary>
         public static string RequestedLevel;
-        public static string LoadedLevel = string.Empty;
+        internal static string LoadedLevel = string.Empty;
 
         /// <summary>
         /// Builds objects that are not part of the scene (prefabs): no messages, no look-ups.

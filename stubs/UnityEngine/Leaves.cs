@@ -1,5 +1,8 @@
 // Stand-in for the Unity engine: components and assets that draw, sound or collide in the engine.
-// Here they only keep their values; GUITexture.HitTest tests its screen rectangle.
+// Nothing is drawn or played. Most keep their values; these compute: Collider.bounds (the transform's
+// position and scale), AudioSource (records its one-shots), Camera.pixelRect (rect times the screen),
+// Camera.WorldToScreenPoint (returns its input: world units are pixels), Texture2D.EncodeToPNG (the
+// bytes LoadImage kept) and GUITexture.HitTest (its screen rectangle).
 using System;
 using System.Collections.Generic;
 
@@ -62,13 +65,17 @@ namespace UnityEngine
         public Material[] materials = new Material[0];
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         /// <summary>Centred on the transform, as large as its scale.</summary>
         public Bounds bounds
         {
             get { return new Bounds { center = transform.position, size = transform.localScale }; }
         }
+    }
+
+    public class BoxCollider : Collider
+    {
     }
 
     public class ParticleEmitter : Component

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.dll), which is not available here: the object model
 // (Object, GameObject, Component, Behaviour, MonoBehaviour, Transform) and the engine's messages.
-// Only the members that the game's scripts call; nothing is rendered.
+// The members that the game's scripts call, and tag and SendMessage, which the start and the tests
+// use to build scenes and send clicks; nothing is rendered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -269,7 +270,6 @@ namespace UnityEngine
         public Camera camera { get { return owner.camera; } }
         public AudioSource audio { get { return owner.audio; } }
         public Renderer renderer { get { return owner.renderer; } }
-        public Collider collider { get { return owner.collider; } }
         public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
     }
 
