@@ -41,18 +41,6 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void InfoContentReadsPopupsAndLevelCredits()
-    {
-        Install();
-
-        InfoContent about = new InfoContent("about");
-        Assert.Equal(new[] { ContentType.text, ContentType.image, ContentType.text }, about.Contents.ConvertAll(c => c.Type));
-        Assert.Equal("www.example.org", about.Contents[2].WWWLink);
-        Assert.Equal("Tower: placeholder picture.", new InfoContent("002", DataTypeEnum.world_level_credits_info).Contents[0].TextContent);
-        Assert.ThrowsAny<IOException>(() => new InfoContent("missing"));
-    }
-
-    [Fact]
     public void LevelManagerFindsTemplateLevelsById()
     {
         LevelManager levels = new LevelManager();

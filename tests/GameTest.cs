@@ -90,86 +90,47 @@ public abstract class GameTest : IDisposable
         EngineHost.Frame();
     }
 
-    /// <summary>The GameManager with its SoundManager prefab, as the scenes hold it.</summary>
-    protected static GameManager AddGameManager()
+    /// <summary>The GameManager with its SoundManager prefab, as the start's scenes hold it.</summary>
+    protected static void AddGameManager()
     {
-        GameObject sound = EngineHost.Asset(() =>
-        {
-            GameObject go = new GameObject("SoundManager");
-            go.tag = "SoundManager";
-            SoundManager sound = go.AddComponent<SoundManager>();
-            sound.AudioMainMusic = new AudioClip();
-            sound.InGameMusic = new AudioClip();
-            go.AddComponent<AudioSource>().clip = sound.AudioMainMusic;
-            return go;
-        });
-        GameManager gameManager = null;
-        EngineHost.Build(() =>
-        {
-            gameManager = Add<GameManager>();
-            gameManager.SoundManager = sound.transform;
-        });
-        return gameManager;
+        Program.RegisterPrefabs();
+        EngineHost.Build(Program.AddGameManager);
     }
 
-    /// <summary>
-    /// Installed content and the game scene: GameManager, GamePuzzle, the timers, the counter, the
-    /// zoom camera and the level summary, as the start builds them.
-    /// </summary>
-    protected static GamePuzzle AddGameScene()
+    /// <summary>The start's title scene, then its main menu: the content is installed.</summary>
+    protected static void StartGame()
     {
-        Install();
-        EngineHost.Prefabs["Prefabs/Effects/Explosion/Explosion"] = EngineHost.Asset(() => new GameObject("Explosion"));
-        AddGameManager();
-        GamePuzzle puzzle = null;
-        EngineHost.Build(() =>
-        {
-            puzzle = Add<GamePuzzle>();
-            Add<Light>();
-            Add<UILabel>("LogLabel");
-            Add<UILabel>("ICTimer").gameObject.AddComponent<ICTimer>();
-            Add<GUIText>("Timer").gameObject.AddComponent<Timer>();
-            Add<UILabel>("PiecesCounter").gameObject.AddComponent<PiecesCounter>();
-            Add<Camera>("ZoomCamera").gameObject.AddComponent<CameraZoom>();
-            ICLevelSummary summary = Add<ICLevelSummary>();
-            summary.LevelPreviewImg = AddChild<UITexture>(summary, "Preview");
-            summary.LevelName = AddChild<UILabel>(summary, "Name");
-            summary.LevelDiff = AddChild<UILabel>(summary, "Difficulty");
-            summary.LevelTime = AddChild<UILabel>(summary, "Time");
-            summary.UserExp = AddChild<UILabel>(summary, "Experience");
-        });
-        EngineHost.Frame();
-        return puzzle;
+        Program.StartGame();
     }
 
-    /// <summary>A level tile as the LevelItemTemplate prefab holds it.</summary>
-    protected static ICLevelItem NewLevelItem(string name)
+    /// <summary>A line typed into the start.</summary>
+    protected static void Run(string line)
     {
-        ICLevelItem item = Add<ICLevelItem>(name);
-        AddChild<UILabel>(item, "01_LevelName");
-        AddChild<UILabel>(item, "02_LevelStatus");
-        AddChild<UITexture>(item, "03_LevelePreview");
-        AddChild<UILabel>(item, "05_LevelInfo");
-        return item;
+        Program.Run(line);
     }
 
-    /// <summary>The tile of a level of the template.</summary>
-    protected static ICLevelItem AddLevelItem(string levelId)
+    /// <summary>From the main menu through a mode ("Play" or "Training") and Easy to the level tiles.</summary>
+    protected static void ToLevelSelection(string mode)
     {
-        ICLevelItem item = null;
-        EngineHost.Build(() => item = NewLevelItem("Level " + levelId));
-        item.InitElementWithLevelInfo(new LevelManager().GetLevelById(levelId));
-        return item;
+        StartGame();
+        Run("click " + mode);
+        Run("click Easy");
     }
 
-    /// <summary>Time attack, easy, level 001 started from its tile.</summary>
-    protected static GamePuzzle StartLevel()
+    /// <summary>Level 001 at easy, started from its tile.</summary>
+    protected static GamePuzzle StartLevel(string mode = "Play")
     {
-        GamePuzzle puzzle = AddGameScene();
-        GameState.ActualGameMode = GameModes.Game_TimeAttack;
-        AddLevelItem("001").SendMessage("OnClick");
-        EngineHost.Frame();
-        return puzzle;
+        ToLevelSelection(mode);
+        Run("click Level 1(Clone)");
+        return UnityEngine.Object.FindObjectOfType(typeof(GamePuzzle)) as GamePuzzle;
+    }
+
+    /// <summary>The older GUIText timer, which the start does not place, put in the Game scene.</summary>
+    protected static GUIText AddOlderTimer()
+    {
+        GUIText timer = Add<GUIText>("OlderTimer");
+        timer.gameObject.AddComponent<Timer>();
+        return timer;
     }
 
     protected static List<GameObject> Pieces(GamePuzzle puzzle)
@@ -186,10 +147,11 @@ public abstract class GameTest : IDisposable
         return new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
     }
 
+    /// <summary>The start's drag line, from the piece to the target.</summary>
     protected static void DragTo(GameObject piece, Vector2 target)
     {
         Vector3 from = piece.transform.position;
-        EngineHost.Drag(from.x, from.y, target.x, target.y);
+        Run(FormattableString.Invariant($"drag {from.x} {from.y} {target.x} {target.y}"));
     }
 
     /// <summary>The last laid piece lies on top, so pieces are taken from the last.</summary>
@@ -202,6 +164,12 @@ public abstract class GameTest : IDisposable
     protected static string Text(string objectName)
     {
         return GameObject.Find(objectName).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>NGUI menus are hidden by moving them off screen.</summary>
+    protected static bool Shown(string objectName)
+    {
+        return GameObject.Find(objectName).transform.position.x > -1000;
     }
 
     /// <summary>Taps the middle of what GUI or GUILayout drew with that text in the last frame.</summary>

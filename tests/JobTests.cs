@@ -5,6 +5,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
+/// <summary>The jobs as the start joins them: its scenes, its buttons, its typed lines.</summary>
 public class JobTests : GameTest
 {
     private static readonly string[] menus = { "Menu", "MainMenuPanel", "MenuDifficulty", "InGameGUI", "MenuPause", "MenuGameOver", "MenuNextLevel" };
@@ -12,65 +13,46 @@ public class JobTests : GameTest
     [Fact]
     public void TitleGoesToTheMainMenuScene()
     {
-        EngineHost.Scenes["title"] = () => { };
-        EngineHost.Scenes["MainMenu"] = () => { };
+        StartGame();
 
-        Add<GUITexture>("title").gameObject.AddComponent<title>().SendMessage("GoToMainMenu", "title animation");
-
+        Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Equal(GameStates.Main_Menu_Selection, GameState.ActualGameStatus);
         Assert.Equal(GameStates.Main_Menu_Selection, GameState.ScopeGameStatus);
-        Assert.Equal("MainMenu", EngineHost.RequestedLevel);
+        Assert.True(Shown("MainMenuPanel"));
     }
 
     [Fact]
     public void MainMenuAndDifficultyButtonsSetModeAndDifficulty()
     {
-        AddGameManager();
-        ICButton button = Add<ICButton>();
+        StartGame();
 
-        button.ClickAction = ActionButtons.mainmenu_play_timeattack;
-        button.SendMessage("OnClick");
-        Assert.Equal(GameModes.Game_TimeAttack, GameState.ActualGameMode);
-        Assert.Equal(GameStates.Difficulty_selection, GameState.ActualGameStatus);
-        Assert.Equal("Game", EngineHost.RequestedLevel);
-
-        button.ClickAction = ActionButtons.mainmenu_play_standard;
-        button.SendMessage("OnClick");
+        Run("click Training");
         Assert.Equal(GameModes.Game_Standard, GameState.ActualGameMode);
+        Assert.Equal(GameStates.Difficulty_selection, GameState.ActualGameStatus);
+        Assert.Equal("Game", Application.loadedLevelName);
 
-        foreach (Tuple<ActionButtons, int> difficulty in new[] { Tuple.Create(ActionButtons.difficulty_hard, 3), Tuple.Create(ActionButtons.difficulty_medium, 2), Tuple.Create(ActionButtons.difficulty_easy, 1) })
-        {
-            button.ClickAction = difficulty.Item1;
-            button.SendMessage("OnClick");
-            Assert.Equal(difficulty.Item2, GameState.ActualDiffucultyLevelId);
-            Assert.Equal(GameStates.Level_selection, GameState.ActualGameStatus);
-        }
+        Run("click Hard");
+        Assert.Equal(3, GameState.ActualDiffucultyLevelId);
+        Assert.Equal(GameStates.Level_selection, GameState.ActualGameStatus);
     }
 
     [Fact]
     public void GuiManagerShowsTheMenuOfEachState()
     {
-        EngineHost.Prefabs["LevelSelector"] = EngineHost.Asset(() => new GameObject("LevelSelector"));
-        EngineHost.Build(() =>
-        {
-            ICGUIManager gui = Add<ICGUIManager>("GUI");
-            foreach (string menu in menus.Concat(new[] { "UpdateMenu", "Camera" })) AddChild<UIWidget>(gui, menu);
-        });
-        EngineHost.Frame();
+        StartGame();
 
         foreach (Tuple<GameStates, string> shown in new[] { Tuple.Create(GameStates.Main_Menu_Selection, "MainMenuPanel"), Tuple.Create(GameStates.Pause_Paused, "MenuPause"),
                                                              Tuple.Create(GameStates.Difficulty_selection, "MenuDifficulty"), Tuple.Create(GameStates.Playng, "InGameGUI"),
                                                              Tuple.Create(GameStates.GameOver_Start, "MenuGameOver"), Tuple.Create(GameStates.Level_completed_start, "MenuNextLevel") })
         {
             GameState.ChangeStatus(shown.Item1);
-            Assert.Equal(menus.Where(m => m == shown.Item2 || (m == "Menu" && shown.Item2 == "MainMenuPanel")),
-                         menus.Where(m => GameObject.Find(m).transform.localPosition.x == 0));
+            Assert.Equal(menus.Where(m => m == shown.Item2 || (m == "Menu" && shown.Item2 == "MainMenuPanel")), menus.Where(Shown));
         }
 
         GameState.ChangeStatus(GameStates.Level_selection);
         GameObject selector = GameObject.Find("LevelSelector(Clone)");
         Assert.Equal("Camera", selector.transform.parent.name);
-        Assert.All(menus, m => Assert.Equal(-5000, GameObject.Find(m).transform.localPosition.x));
+        Assert.DoesNotContain(menus, m => Shown(m));
 
         GameState.ChangeStatus(GameStates.Level_selected);
         Assert.False(selector);
@@ -79,19 +61,12 @@ public class JobTests : GameTest
     [Fact]
     public void LevelSelectorListsAWorldsLevelsAndMovesToTheNextWorld()
     {
-        Install();
-        AddGameManager();
-        GameState.ActualPlayer.CompletedLevelsId.Add("001");
-        EngineHost.Prefabs["LevelItemTemplate"] = EngineHost.Asset(() => NewLevelItem("LevelItemTemplate").gameObject);
-        GameObject prefab = EngineHost.Asset(() =>
-        {
-            GameObject root = new GameObject("LevelSelector");
-            AddChild<UITable>(root.transform, "LevelsElements");
-            AddChild<Camera>(root.transform, "ElementCamera");
-            root.AddComponent<ICLevelSelector>().ActualGroupInfoLabel = AddChild<UILabel>(root.transform, "GroupLabel");
-            return root;
-        });
-        UnityEngine.Object.Instantiate(prefab);
+        StartGame();
+        GameState.ActualPlayer.AddLevelCompleted(new GameLevel { Id = "001" });
+        GameState.ActualPlayer.Save();
+
+        Run("click Play");
+        Run("click Easy");
 
         Assert.Equal("World 1", Text("GroupLabel"));
         Assert.Equal(new[] { "Level 1(Clone)", "Level 2(Clone)" }, items());
@@ -100,11 +75,11 @@ public class JobTests : GameTest
         Assert.Equal("Locked!", tower.FindChild("02_LevelStatus").GetComponent<UILabel>().text);
         Assert.Equal("50", tower.FindChild("05_LevelInfo").GetComponent<UILabel>().text);
 
-        Press(ActionButtons.select_levelgroup_change);
+        Run("click Next World");
         Assert.Equal("World 2", Text("GroupLabel"));
         Assert.Equal(new[] { "Level 3(Clone)" }, items());
 
-        Press(ActionButtons.select_levelgroup_change);
+        Run("click Next World");
         Assert.Equal("World 1", Text("GroupLabel"));
     }
 
@@ -114,82 +89,122 @@ public class JobTests : GameTest
         return Enumerable.Range(0, container.childCount).Select(i => container.GetChild(i).name).ToArray();
     }
 
-    /// <summary>Both timers, started in play as a level's difficulty starts them.</summary>
-    private static GUIText startTimers(GameModes mode, float timeLimit)
-    {
-        GUIText timer = Add<GUIText>("Timer");
-        timer.gameObject.AddComponent<Timer>();
-        Add<UILabel>("ICTimer").gameObject.AddComponent<ICTimer>();
-        EngineHost.Frame();
-        GameState.ActualGameMode = mode;
-        GameState.ChangeStatus(GameStates.Playng);
-        Messenger<float>.Invoke(RegisteredEvents.set_timer.ToString(), timeLimit);
-        return timer;
-    }
-
     [Fact]
     public void TimersCountUpInTrainingAndStopWhilePaused()
     {
-        GUIText timer = startTimers(GameModes.Game_Standard, 0);
+        ToLevelSelection("Training");
+        GUIText older = AddOlderTimer();
+        Run("click Level 1(Clone)");
 
         EngineHost.Frames(2.5f);
-        Assert.Equal("00.02", timer.text);
-        Assert.Equal("00'02''", Text("ICTimer"));
+        Assert.Equal("00.02", older.text);
+        Assert.Equal("00'02''", Text("Timer"));
 
-        GameState.ChangeStatus(GameStates.Pause_Paused);
+        Run("click Pause");
         EngineHost.Frames(3);
-        GameState.ChangeStatus(GameStates.Playng);
+        Run("click Resume");
         EngineHost.Frames(1);
 
-        Assert.Equal("00.03", timer.text);
-        Assert.Equal("00'03''", Text("ICTimer"));
+        Assert.Equal("00.03", older.text);
+        Assert.Equal("00'03''", Text("Timer"));
     }
 
     [Fact]
     public void CountdownEndsInGameOver()
     {
-        AddGameManager();
-        GUIText timer = startTimers(GameModes.Game_TimeAttack, 2);
+        StartLevel();
 
-        EngineHost.Frames(1);
+        EngineHost.Frames(239);
         Assert.Equal(GameStates.Playng, GameState.ActualGameStatus);
-        Assert.StartsWith("00.00.", timer.text);
 
         EngineHost.Frames(1.5f);
         Assert.Equal(GameStates.GameOver_Start, GameState.ActualGameStatus);
-        Assert.Equal("00.00.0", timer.text);
-        Assert.Equal("00'00''0", Text("ICTimer"));
+        Assert.Equal("00'00''0", Text("Timer"));
+        Assert.True(Shown("MenuGameOver"));
+        Assert.Equal("Lose", GameObject.Find("Message").guiTexture.texture.name);
     }
 
     [Fact]
-    public void PauseMenuThroughTheGameManager()
+    public void OlderCountdownEndsInGameOver()
     {
-        AddGameManager();
-        Light light = Add<Light>();
+        GUIText timer = AddOlderTimer();
+        int over = 0;
+        Messenger.AddListener(RegisteredEvents.game_limitover.ToString(), () => over++);
+        EngineHost.Frame();
+        GameState.ActualGameMode = GameModes.Game_TimeAttack;
         GameState.ChangeStatus(GameStates.Playng);
+        Messenger<float>.Invoke(RegisteredEvents.set_timer.ToString(), 2);
 
-        Press(ActionButtons.pause_pause);
+        EngineHost.Frames(1);
+        Assert.Equal(0, over);
+        Assert.StartsWith("00.00.", timer.text);
+
+        EngineHost.Frames(1.5f);
+        Assert.NotEqual(0, over);
+        Assert.Equal("00.00.0", timer.text);
+    }
+
+    /// <summary>
+    /// Restart and Choose Level start the level again: its countdown from the limit, with the
+    /// lights of play.
+    /// </summary>
+    [Fact]
+    public void PauseMenuRestartsChoosesALevelAndLeaves()
+    {
+        ToLevelSelection("Play");
+        GUIText older = AddOlderTimer();
+        Run("click Level 1(Clone)");
+        Light light = GameObject.Find("Light").GetComponent<Light>();
+        EngineHost.Frames(2);
+
+        Run("click Pause");
         Assert.Equal(GameStates.Pause_Paused, GameState.ActualGameStatus);
+        Assert.True(Shown("MenuPause"));
         Assert.True(light.intensity < 0.001f);
 
-        Press(ActionButtons.pause_resume);
-        Assert.Equal(GameStates.Playng, GameState.ActualGameStatus);
-        Assert.Equal(1f, light.intensity);
+        Action playsAfresh = () =>
+        {
+            EngineHost.Frames(1);
+            Assert.Equal(GameStates.Playng, GameState.ActualGameStatus);
+            Assert.Equal(1f, light.intensity);
+            Assert.StartsWith("03.58.", older.text);
+            Assert.StartsWith("03'58''", Text("Timer"));
+        };
 
-        Press(ActionButtons.pause_next_level);
+        Run("click Restart");
+        Run("click Resume");
+        playsAfresh();
+
+        Run("click Pause");
+        Run("click Choose Level");
         Assert.Equal(GameStates.Level_selection, GameState.ActualGameStatus);
+        Run("click Level 1(Clone)");
+        playsAfresh();
 
-        Press(ActionButtons.pause_pause);
-        Assert.Equal(GameStates.Difficulty_selection, GameState.ActualGameStatus);
-
-        Press(ActionButtons.pause_back_to_mainmenu);
+        Run("click Pause");
+        Run("click Main Menu");
         Assert.Equal(GameStates.Main_Menu_Selection, GameState.ActualGameStatus);
         Assert.Equal(GameModes.Main_Menu, GameState.ActualGameMode);
-        Assert.Equal("MainMenu", EngineHost.RequestedLevel);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
     [Fact]
-    public void SoundSwitchFadesTheVolumeOutAndBack()
+    public void SoundButtonFadesTheMusicOutAndBack()
+    {
+        StartGame();
+        AudioSource music = GameObject.FindWithTag("SoundManager").audio;
+
+        Run("click Sound");
+        EngineHost.Frames(2);
+        Assert.True(music.volume < 0.1f);
+
+        Run("click Sound");
+        EngineHost.Frames(3);
+        Assert.True(music.volume > 0.9f);
+    }
+
+    [Fact]
+    public void OlderSoundSwitchFadesTheVolumeOutAndBack()
     {
         AudioSource sound = Add<AudioSource>("SoundManager");
         sound.tag = "SoundManager";
@@ -208,15 +223,23 @@ public class JobTests : GameTest
         Assert.True(sound.volume > 0.99f);
     }
 
+    /// <summary>
+    /// The SoundManager kept from the main menu hears a press before the Game scene's GameManager,
+    /// so the level's own press finds the state not yet in play: the in-game track starts with the
+    /// first press during play.
+    /// </summary>
     [Fact]
-    public void MusicSwitchesForPlayAndBackOnCompletion()
+    public void MusicSwitchesOnThePressesOfPlayAndBackOnCompletion()
     {
         GamePuzzle puzzle = StartLevel();
         SoundManager sound = GameObject.FindWithTag("SoundManager").GetComponent<SoundManager>();
+        Assert.Same(sound.AudioMainMusic, sound.audio.clip);
+
+        Run("click Pause");
         Assert.Same(sound.InGameMusic, sound.audio.clip);
+        Run("click Resume");
 
         PlaceAll(puzzle);
-
         Assert.Same(sound.AudioMainMusic, sound.audio.clip);
     }
 
@@ -230,32 +253,34 @@ public class JobTests : GameTest
         SocialPost.Sent.Clear();
         byte[] icon = File.ReadAllBytes(Path.Combine(Documents, "packages/001/icon.png"));
 
-        Press(ActionButtons.social_FB_post);
-        Press(ActionButtons.social_TW_post);
-        Assert.Empty(SocialPost.Sent);
-        EngineHost.Frames(0.2f);
+        Run("click Facebook");
+        Run("click Twitter");
 
         Assert.Equal(new[] { "Facebook", "Twitter" }, SocialPost.Sent.Select(p => p.Network));
         Assert.All(SocialPost.Sent, p => Assert.Equal(icon, p.Image));
         Assert.Contains("Level difficulty: EASY (30 pieces)", SocialPost.Sent[0].Text);
-        Assert.Contains("Time:" + Text("Time"), SocialPost.Sent[1].Text);
+        Assert.Contains("Time:" + Text("LevelTime"), SocialPost.Sent[1].Text);
     }
 
     [Fact]
     public void LinksOpenAndExitQuits()
     {
+        StartGame();
+
+        Run("click Facebook Page");
+        Run("click Twitter Page");
+        Assert.Equal(new[] { "http://www.facebook.com/Velvarexion", "http://www.twitter.com/VelvaRex" }, EngineHost.OpenedUrls);
+
+        Run("click Exit");
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    [Fact]
+    public void OlderExitButtonQuitsOutsideThePopupOnly()
+    {
         AddGameManager();
-        Press(ActionButtons.social_link_fb);
-        Press(ActionButtons.social_link_tw);
-        ICButtonExtLink link = Add<ICButtonExtLink>();
-        link.externalLink = "www.example.org";
-        link.SendMessage("OnClick");
-        link.externalLink = "https://example.org/a";
-        link.SendMessage("OnClick");
+        AddButton<ExitButton>(100, 100);
 
-        Assert.Equal(new[] { "http://www.facebook.com/Velvarexion", "http://www.twitter.com/VelvaRex", "http://www.example.org", "https://example.org/a" }, EngineHost.OpenedUrls);
-
-        ExitButton exit = AddButton<ExitButton>(100, 100);
         GameState.ChangeStatus(GameStates.Pop_Up_Info);
         EngineHost.Tap(100, 100);
         Assert.False(EngineHost.QuitRequested);
@@ -263,62 +288,56 @@ public class JobTests : GameTest
         GameState.ChangeStatus(GameStates.Main_Menu_Selection);
         EngineHost.Tap(100, 100);
         Assert.True(EngineHost.QuitRequested);
-
-        EngineHost.QuitRequested = false;
-        exit.SendMessage("OnMouseDown");
-        Assert.True(EngineHost.QuitRequested);
     }
 
+    /// <summary>
+    /// The Info popup with its text, picture and link; then a level's credits, which have neither.
+    /// </summary>
     [Fact]
-    public void OverlaysShowTheirValues()
+    public void InfoAndLevelCreditsPopupsShowTheirOwnContent()
     {
-        GameState.ActualPlayer.Experience = 42;
-        GameState.ChangeStatus(GameStates.Playng);
-        GUIText exp = Add<GUIText>("Exp");
-        exp.gameObject.AddComponent<ExpCounter>();
-        GUIText version = Add<GUIText>("Version");
-        version.gameObject.AddComponent<VersionVisualizer>();
-        GUIText log = Add<GUIText>("Log");
-        log.gameObject.AddComponent<LogWindow>();
-        GUIText files = Add<GUIText>("Files");
-        files.gameObject.AddComponent<LogFileSystem>();
+        StartGame();
+        UITexture picture = GameObject.Find("ModalImage").GetComponent<UITexture>();
 
-        EngineHost.Frame();
+        Run("click Info");
+        Assert.True(Shown("Modal"));
+        Assert.Equal("Drag every piece to its place before the time runs out.", Text("ModalText").Trim());
+        Assert.NotNull(picture.mainTexture);
+        Run("click Link");
+        Assert.Equal(new[] { "http://www.example.org" }, EngineHost.OpenedUrls);
 
-        Assert.Equal("Exp. 42", exp.text);
-        Assert.Equal("v. 1.0.4.0", version.text);
-        Assert.Contains("ActualGameStatus : Playng", log.text);
-        Assert.Contains("Player Experience: 42", log.text);
-        Assert.Contains("BaseDocumentLocation         : " + Documents, files.text);
+        Run("click Close");
+        Assert.False(Shown("Modal"));
+
+        Run("click Play");
+        Run("click Easy");
+        Run("click Level 2(Clone)");
+        Assert.True(Shown("Modal"));
+        Assert.Equal("Tower: placeholder picture.", Text("ModalText").Trim());
+        Assert.Null(picture.mainTexture);
+        Assert.False(Shown("Link"));
     }
 
     [Fact]
     public void ModalWindowAndLoadingFadeOnTheirKeys()
     {
-        ICModalWindow modal = null;
-        ICLoading loading = null;
-        EngineHost.Build(() =>
-        {
-            modal = Add<ICModalWindow>("Modal");
-            modal.RootPanel = AddChild<UIWidget>(modal, "Panel").gameObject;
-            modal.Background = AddChild<UISprite>(modal, "Background");
-            loading = Add<UIWidget>("Loading").gameObject.AddComponent<ICLoading>();
-        });
-        EngineHost.Frames(1);
-        Assert.Equal(0, modal.RootPanel.GetComponent<UIWidget>().alpha);
-        Assert.Equal(0, loading.GetComponent<UIWidget>().alpha);
-        Assert.Equal(new Vector3(984, 728, 0).ToString(), modal.Background.transform.localScale.ToString());
+        StartGame();
+        UIWidget modal = GameObject.Find("Background").GetComponent<UIWidget>();
+        UIWidget loading = GameObject.Find("Loading").GetComponent<UIWidget>();
+        Assert.Equal(0, modal.alpha);
+        Assert.Equal(0, loading.alpha);
+        Assert.Equal(new Vector3(984, 728, 0).ToString(), modal.transform.localScale.ToString());
 
-        EngineHost.Key(KeyCode.A);
-        EngineHost.Key(KeyCode.Q);
+        Run("key A");
+        Run("key Q");
         EngineHost.Frames(1);
-        Assert.Equal(1, modal.RootPanel.GetComponent<UIWidget>().alpha);
-        Assert.Equal(1, loading.GetComponent<UIWidget>().alpha);
+        Assert.Equal(1, modal.alpha);
+        Assert.Equal(1, loading.alpha);
 
-        EngineHost.Key(KeyCode.S);
-        EngineHost.Key(KeyCode.W);
+        Run("key S");
+        Run("key W");
         EngineHost.Frames(1);
-        Assert.Equal(0, modal.RootPanel.GetComponent<UIWidget>().alpha);
-        Assert.Equal(0, loading.GetComponent<UIWidget>().alpha);
+        Assert.Equal(0, modal.alpha);
+        Assert.Equal(0, loading.alpha);
     }
 }

@@ -44,11 +44,10 @@ public class JoinTests : GameTest
     [Fact]
     public void AButtonClickPlaysTheClickSoundOnce()
     {
-        EventSoundCode sound = Add<AudioSource>("ClickSound").gameObject.AddComponent<EventSoundCode>();
-        sound.Sound = new AudioClip();
-        ICButton button = Add<ICButton>("Info");
+        StartGame();
+        EventSoundCode sound = GameObject.Find("ClickSound").GetComponent<EventSoundCode>();
 
-        button.SendMessage("OnClick");
+        Run("click Training");
 
         Assert.Equal(new[] { sound.Sound }, sound.audio.oneShotsPlayed);
     }
@@ -96,19 +95,15 @@ public class JoinTests : GameTest
     [Fact]
     public void GameInfoViewerShowsTheTemplatesNameAndVersion()
     {
-        GUIText text = Add<GUIText>("GameInfo");
-        text.gameObject.AddComponent<GameInfoViewer>();
+        StartGame();
 
-        EngineHost.Frame();
-
-        Assert.StartsWith("Jigsaw v.1.0 ", text.text);
+        Assert.StartsWith("Jigsaw v.1.0 ", GameObject.Find("GameInfo").guiText.text);
     }
 
     [Fact]
     public void WorldPagesShowOnLevelSelectionSwipeAndStartALevel()
     {
         Install();
-        EngineHost.Prefabs["Prefabs/Effects/Explosion/Explosion"] = EngineHost.Asset(() => new GameObject("Explosion"));
         GameObject element = EngineHost.Asset(() =>
         {
             GameObject go = new GameObject("Element");

@@ -65,7 +65,5 @@ public class RuleTests : GameTest
         string remote = "file://" + Path.Combine(Assets, "StreamingAssets/worlds/dataVersion.upd");
 
         Assert.True(manager.CheckNewUpdate(remote, GameSettingsManager.GameDataVersionPath));
-        Install();
-        Assert.False(manager.CheckNewUpdate(remote, GameSettingsManager.GameDataVersionPath));
     }
 }

@@ -42,7 +42,6 @@ public class UpdateTests : GameTest
         new Thread(answer) { IsBackground = true }.Start();
         GameSettingsManager.GameDataVersion_RemotePath = address + "/updateVersion";
         GameSettingsManager.EntryPoint_RemotePath = address + "/endpoint.ep";
-        Install();
     }
 
     private void serve(string path, string text)
@@ -72,66 +71,51 @@ public class UpdateTests : GameTest
         base.Dispose();
     }
 
-    private static GoToUpdate addGoToUpdate()
+    private static string info()
     {
-        GoToUpdate update = null;
-        EngineHost.Build(() =>
-        {
-            update = Add<GUITexture>("Update").gameObject.AddComponent<GoToUpdate>();
-            AddChild<GUIText>(update, "UpdateText");
-        });
-        EngineHost.Frame();
-        return update;
+        return GameObject.Find("Downloader").transform.FindChild("Info").GetComponent<UILabel>().text;
     }
 
-    private static ICDownloader addDownloader()
-    {
-        ICDownloader downloader = null;
-        EngineHost.Build(() =>
-        {
-            downloader = Add<ICDownloader>();
-            downloader.ProgressBar = AddChild<UISlider>(downloader, "ProgressBar");
-            downloader.ProgressBarPercent = AddChild<UILabel>(downloader, "Percent");
-            downloader.Info = AddChild<UILabel>(downloader, "Info");
-            downloader.downloadButton = AddChild<ICButton>(downloader, "Download").gameObject;
-            downloader.downloadButton.GetComponent<ICButton>().ClickAction = ActionButtons.download_start;
-            AddChild<UILabel>(downloader.downloadButton.transform, "DownloadLabel");
-        });
-        EngineHost.Frame();
-        return downloader;
-    }
-
+    /// <summary>The Update button of the start's main menu, then its Update scene.</summary>
     [Fact]
     public void UpdateIsShownOnlyWhenTheServedVersionIsNewer()
     {
-        Assert.True(addGoToUpdate().gameObject.active);
+        StartGame();
+        Assert.True(GameObject.Find("Update"));
         Assert.True(GameObject.Find("UpdateText"));
-        ICDownloader downloader = addDownloader();
-        Assert.StartsWith("New levels available!", downloader.Info.text);
-        Assert.True(downloader.downloadButton.active);
+        Run("click Update");
+        Assert.Equal("Update", Application.loadedLevelName);
+        Assert.StartsWith("New levels available!", info());
+        Assert.True(GameObject.Find("Download"));
 
         serve("/updateVersion", "1");
 
-        Assert.False(addGoToUpdate().gameObject.active);
-        downloader = addDownloader();
-        Assert.StartsWith("Your Puzzle list is updated! (v.1)", downloader.Info.text);
-        Assert.False(downloader.downloadButton.active);
+        EngineHost.LoadScene("MainMenu");
+        EngineHost.Frame();
+        Assert.False(GameObject.Find("Update"));
+        EngineHost.LoadScene("Update");
+        EngineHost.Frame();
+        Assert.StartsWith("Your Puzzle list is updated! (v.1)", info());
+        Assert.False(GameObject.Find("Download"));
     }
 
     [Fact]
-    public void DownloadStartInstallsTheNewLevelAndVersion()
+    public void DownloadInstallsTheNewLevelAndBackReturnsToTheMenu()
     {
-        AddGameManager();
-        ICDownloader downloader = addDownloader();
+        StartGame();
+        Run("click Update");
 
-        downloader.downloadButton.SendMessage("OnClick");
-        EngineHost.Frame();
+        Run("click Download");
 
-        Assert.StartsWith("Download process successfully done!", downloader.Info.text);
+        Assert.StartsWith("Download process successfully done!", info());
         AssertFile("packages/004/picture.png");
         AssertFile("packages/004/004.info");
         Assert.Contains("<Id>004</Id>", File.ReadAllText(Path.Combine(Documents, "packages/worlds/world_002.world")));
         Assert.Equal("2", File.ReadAllText(Path.Combine(Documents, "packages/worlds/dataVersion.upd")));
-        Assert.False(addGoToUpdate().gameObject.active);
+
+        Run("click Back");
+
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.False(GameObject.Find("Update"));
     }
 }
