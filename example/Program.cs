@@ -1,7 +1,8 @@
 // The start: a console program that does the engine's part for the game's scripts. It builds each
 // scene's objects with the game's components, registers the prefabs the scripts load, runs frames,
 // changes scene when a script asks, and reads typed input (click NAME, tap X Y, drag X1 Y1 X2 Y2,
-// key K, wait SECONDS, quit). After each line it prints what is on screen. Nothing is drawn.
+// key K, wait SECONDS, quit). After each line it prints what is on screen and what is heard.
+// Nothing is drawn or played.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: components and assets that draw, sound or collide in the engine.
-// Nothing is drawn or played. Most keep their values; these compute: Collider.bounds (the transform's
-// position and scale), AudioSource (records its one-shots), Camera.pixelRect (rect times the screen),
-// Camera.WorldToScreenPoint (returns its input: world units are pixels), Texture2D.EncodeToPNG (the
-// bytes LoadImage kept) and GUITexture.HitTest (its screen rectangle).
+// Nothing is drawn or played. Most keep their values; these compute: Collider.bounds (the
+// transform's position and scale), AudioSource (records its one-shots), Camera.pixelRect (rect
+// times the screen), Camera.WorldToScreenPoint (returns its input: world units are pixels),
+// Texture2D.EncodeToPNG (the bytes LoadImage kept) and GUITexture.HitTest (its screen rectangle).
 using System;
 using System.Collections.Generic;
 
