@@ -111,14 +111,20 @@ public class PuzzleTests : GameTest
         Assert.Equal(8, GameState.ActualPlayer.Experience);
     }
 
-    [Fact]
-    public void BackToTheMenuClearsTheInGameCounter()
+    /// <summary>Level 001 with its top piece placed, then paused.</summary>
+    private static GamePuzzle placeOneAndPause()
     {
         GamePuzzle puzzle = StartLevel();
         GameObject piece = Pieces(puzzle).Last();
         DragTo(piece, Home(piece));
-
         Run("click Pause");
+        return puzzle;
+    }
+
+    [Fact]
+    public void BackToTheMenuClearsTheInGameCounter()
+    {
+        placeOneAndPause();
         Run("click Main Menu");
         GameState.ChangeStatus(GameStates.Playng);
         EngineHost.Frame();
@@ -129,11 +135,7 @@ public class PuzzleTests : GameTest
     [Fact]
     public void RestartLaysTheLevelOutAgain()
     {
-        GamePuzzle puzzle = StartLevel();
-        GameObject piece = Pieces(puzzle).Last();
-        DragTo(piece, Home(piece));
-
-        Run("click Pause");
+        GamePuzzle puzzle = placeOneAndPause();
         Run("click Restart");
         Run("click Resume");
 
