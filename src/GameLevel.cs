@@ -62,9 +62,7 @@ public class GameLevel
     private Vector3 getBase1Dimension(Vector3 targetSize)
     {
         Vector3 dimensions = new Vector3();
-        // Width and Height are ints, so this ratio uses integer division: 3 and 2 give 1, and 2
-        // and 3 give 0.
-        dimensions = new Vector3(1, Width / Height, targetSize.z);
+        dimensions = new Vector3(1, (float)Width / Height, targetSize.z);
         return dimensions;
     }
 

@@ -21,9 +21,8 @@ public class ICInfoLevel : MonoBehaviour {
 		if(GameState.ActualGameStatus == GameStates.Playng ||
 			GameState.ActualGameStatus == GameStates.Level_completed_end ||
 			GameState.ActualGameStatus == GameStates.Level_completed_start ){
-			// The "#" format prints nothing for zero, so a reset shows "0/0[%]". Example: 12 of 48
-			// placed at 25 gives "12/48[25%]".
-			InfoLabel.text = piecesPlaced + "/"  + pieceCount + "[" + puzzleProgress.ToString("#")+ "%]";
+			// A reset shows "0/0[0%]". Example: 12 of 48 placed at 25 gives "12/48[25%]".
+			InfoLabel.text = piecesPlaced + "/"  + pieceCount + "[" + puzzleProgress.ToString("0")+ "%]";
 		}
 	}
 	

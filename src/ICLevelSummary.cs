@@ -107,13 +107,12 @@ public class ICLevelSummary : MonoBehaviour {
 	
 	private string FormatTime (float fTime, bool withMilliseconds){
 
-		// Hours are passed but never printed, so 3725.5 s shows as "02'05''500" and anything over
-		// an hour wraps. Milliseconds use D2, so they print three digits.
+		// Hours count as minutes, so 3725.5 s shows as "62'05''500".
 		TimeSpan timeSpan = TimeSpan.FromSeconds(fTime);
 		if(withMilliseconds)
-			return (string.Format("{1:D2}'{2:D2}''{3:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds, timeSpan.Milliseconds));
+			return (string.Format("{1:D2}'{2:D2}''{3:D3}", timeSpan.Hours, (int)timeSpan.TotalMinutes, timeSpan.Seconds, timeSpan.Milliseconds));
 		else
-			return (string.Format("{1:D2}'{2:D2}''", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds, timeSpan.Milliseconds));
+			return (string.Format("{1:D2}'{2:D2}''", timeSpan.Hours, (int)timeSpan.TotalMinutes, timeSpan.Seconds, timeSpan.Milliseconds));
 	}
 
 }

@@ -112,7 +112,7 @@ public class ICTimer : MonoBehaviour {
 	{
 		TimeSpan timeSpan = TimeSpan.FromSeconds(fTime);
 		if(withMilliseconds)
-			return (string.Format("{1:D2}'{2:D2}''{3:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds, timeSpan.Milliseconds.ToString().Substring(0, 1)));
+			return (string.Format("{1:D2}'{2:D2}''{3:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds, timeSpan.Milliseconds.ToString("000").Substring(0, 1)));
 		else
 			return (string.Format("{1:D2}'{2:D2}''", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds, timeSpan.Milliseconds));
 	}
@@ -130,8 +130,9 @@ public class ICTimer : MonoBehaviour {
 	private void OnStartGameAttack(float timeLeft)
 	{
 		// A countdown keeps its end moment in startTime, which FixedUpdate takes as the base on
-		// its first run.
+		// its first run, and the time left in time, which a pause before play banks.
 		startTime = Time.time + timeLeft;
+		time = timeLeft;
 		TimerType = UITimerTypes.CountDown;
 	}
 	

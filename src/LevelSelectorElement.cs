@@ -92,11 +92,11 @@ public class LevelSelectorElement : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-        // Every touch that hits the texture fires a press, so two fingers on one button start it
-        // twice in one frame.
+        // Every touch that begins on the texture fires a press, so two fingers on one button start
+        // it twice in one frame.
         foreach (Touch touch in Input.touches)
         {
-            if (guiTexture.HitTest(touch.position))
+            if (GUIEventHelper.IsTextureTouch(touch, guiTexture))
             {
                 buttonPressed();
             }
@@ -118,13 +118,9 @@ public class LevelSelectorElement : MonoBehaviour
             guiTexture.texture = DataManager.ReadTextureFromFile(GameSettingsManager.GetLevelIconPath(gameLevel));
         }
 
-        if (gameLevel.IsLocked == true)
-        {
-            // The lock and star children are only ever enabled here, so they rely on the prefab
-            // starting with them off.
-            GUITexture texLock = transform.FindChild("LockTexture").gameObject.guiTexture;
-            texLock.enabled = true;        
-        }
+        // The lock follows the level on every showing; the star is only ever enabled here, so it
+        // relies on the prefab starting with it off.
+        transform.FindChild("LockTexture").gameObject.guiTexture.enabled = gameLevel.IsLocked;
 
         if (GameState.ActualPlayer.CompletedLevelsId.Contains(gameLevel.Id))
         {

@@ -138,7 +138,7 @@ public class Timer : MonoBehaviour
 				                      t.Hours,
 				                      t.Minutes,
 				                      t.Seconds,
-				                      t.Milliseconds.ToString().Substring(0, 1));
+				                      t.Milliseconds.ToString("000").Substring(0, 1));
 				} else {
 						// Shows minutes.seconds only; after an hour, the minutes start again from
 						// 00.
@@ -180,6 +180,7 @@ public class Timer : MonoBehaviour
 		{
 				TimerType = TimerTypes.CountDown;
 				startTime = Time.time + StartTime;
+				time = StartTime;
 		}
 
 		/// <summary>

@@ -146,7 +146,7 @@ public class JobTests : GameTest
 
     /// <summary>
     /// Restart and Choose Level start the level again: its countdown from the limit, with the
-    /// lights of play.
+    /// lights of play; restarted in the pause, both timers wait at the limit.
     /// </summary>
     [Fact]
     public void PauseMenuRestartsChoosesALevelAndLeaves()
@@ -172,6 +172,9 @@ public class JobTests : GameTest
         };
 
         Run("click Restart");
+        EngineHost.Frames(2);
+        Assert.StartsWith("03.59.", older.text);
+        Assert.StartsWith("03'59''", Text("Timer"));
         Run("click Resume");
         playsAfresh();
 

@@ -139,6 +139,22 @@ public class JoinTests : GameTest
 
         Assert.Equal(2, UnityEngine.Object.FindSceneObjectsOfType(typeof(WorldGameLevelSelector)).Length);
         Assert.Equal(3, UnityEngine.Object.FindSceneObjectsOfType(typeof(LevelSelectorElement)).Length);
+        GameObject tower = GameObject.Find("Level 2");
+        GUITexture towerLock = tower.transform.FindChild("LockTexture").guiTexture;
+        Assert.NotEqual(GameObject.Find("Level 1").transform.position, tower.transform.position);
+        Assert.True(towerLock.enabled);
+        int opened = 0;
+        Messenger<string, bool>.AddListener(RegisteredEvents.open_popup.ToString(), (id, contextual) => opened++);
+        Vector3 at = tower.transform.position;
+        Touch finger = new Touch { position = new Vector2(at.x * Screen.width, at.y * Screen.height), phase = TouchPhase.Began };
+        for (int i = 0; i < 4; i++)
+        {
+            Input.touches = new[] { finger };
+            EngineHost.Frame();
+            finger.phase = TouchPhase.Moved;
+        }
+        Input.touches = new Touch[0];
+        Assert.Equal(1, opened);
 
         EngineHost.Drag(800, 100, 300, 100);
         EngineHost.Frames(5);
@@ -146,11 +162,15 @@ public class JoinTests : GameTest
         Assert.Equal(1, worlds.ActiveWorldPosition);
 
         GameObject lake = GameObject.Find("Level 3");
-        Vector3 at = lake.transform.position;
+        at = lake.transform.position;
         EngineHost.Tap(at.x * Screen.width, at.y * Screen.height);
 
         Assert.Equal("003", GameState.ActualLevel.Id);
         Assert.Equal(GameStates.Playng, GameState.ActualGameStatus);
+
+        GameState.ActualPlayer.Experience = 50;
+        GameState.ChangeStatus(GameStates.Level_selection);
+        Assert.False(towerLock.enabled);
     }
 
     [Fact]

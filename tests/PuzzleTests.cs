@@ -17,7 +17,7 @@ public class PuzzleTests : GameTest
         Assert.Equal(new Vector2(6, 5), puzzle.size);
         Assert.Equal(30, Pieces(puzzle).Count);
         Assert.StartsWith("03'59''", Text("Timer"));
-        Assert.Equal("0/30[%]", Text("Pieces"));
+        Assert.Equal("0/30[0%]", Text("Pieces"));
         Assert.Equal("Exp. 0", Text("Experience"));
     }
 
@@ -129,7 +129,7 @@ public class PuzzleTests : GameTest
         GameState.ChangeStatus(GameStates.Playng);
         EngineHost.Frame();
 
-        Assert.Equal("0/0[%]", Text("Pieces"));
+        Assert.Equal("0/0[0%]", Text("Pieces"));
     }
 
     [Fact]
@@ -139,7 +139,7 @@ public class PuzzleTests : GameTest
         Run("click Restart");
         Run("click Resume");
 
-        Assert.Equal("0/30[%]", Text("Pieces"));
+        Assert.Equal("0/30[0%]", Text("Pieces"));
         Assert.Equal(30, Pieces(puzzle).Count);
         Assert.All(Pieces(puzzle), p => Assert.True((p.transform.position - (Vector3)Home(p)).magnitude > 50));
     }
