@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -115,7 +116,7 @@ public class DownloadManager{
         try {
         String localVersion = DataManager.readStringFromFile(localVersionPath);
         Debug.Log("Local Version: " + localVersion);
-        return float.Parse(localVersion);
+        return float.Parse(localVersion, CultureInfo.InvariantCulture);
         }
         catch(Exception){
         result = 0f;
@@ -183,12 +184,13 @@ public class DownloadManager{
                     }
                     catch(Exception)
                     {
+                       downloadProcessStatus = downloadProcessStatus.InError;
                        continue; 
                     }
                 }
 
                 // Prima di scaricare il pacchetto lo creo direttamente
-                    if (isInsideDocumentsDir(GameSettingsManager.GetFullPathLocalLevelDir(activeDownloadProcessInfo.actualPackage.Id)) && !packageAlreadyExist(GameSettingsManager.GetFullPathLocalLevelDir(activeDownloadProcessInfo.actualPackage.Id)))
+                    if (isInsideDocumentsDir(GameSettingsManager.GetFullPathLocalLevelDir(activeDownloadProcessInfo.actualPackage.Id)) && !packageAlreadyExist(activeDownloadProcessInfo.actualPackage.Id))
                        DataManager.DirCreate(GameSettingsManager.GetFullPathLocalLevelDir(activeDownloadProcessInfo.actualPackage.Id));
 					
 					
@@ -222,7 +224,8 @@ public class DownloadManager{
                
             }
         }
-        this.downloadProcessStatus = downloadProcessStatus.Completed;
+        if (this.downloadProcessStatus != downloadProcessStatus.InError)
+            this.downloadProcessStatus = downloadProcessStatus.Completed;
         //end di tutti le import dei contenuti
 
     }
@@ -364,7 +367,7 @@ public class DownloadManager{
 
         // Wait for download to complete
         while (!activeDownload.isDone) { }
-        return true;
+        return String.IsNullOrEmpty(activeDownload.error);
         
     }
 
@@ -436,7 +439,7 @@ public class DownloadManager{
     private float LoadRemoteUpdateVersion()
     {
 
-        return float.Parse(activeDownload.text);
+        return float.Parse(activeDownload.text, CultureInfo.InvariantCulture);
     }
 
     private void AddListeners()

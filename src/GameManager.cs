@@ -220,8 +220,6 @@ public class GameManager : MonoBehaviour
 
     bool addFirstLevelCompleted(GameLevel gameLevel)
     {
-        // CompletedLevelsId must be non-null here. Player never sets it itself, so it has to come
-        // from loaded data.
         if (!GameState.ActualPlayer.CompletedLevelsId.Contains(gameLevel.Id))
         {
             GameState.ActualPlayer.AddLevelCompleted(gameLevel);

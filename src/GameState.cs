@@ -28,8 +28,7 @@ public static class GameState
             ChangeScopeStatus(GameStates.Game_Start);
             ActualLevel = new GameLevel();
             ActualPlayer = new Player();
-            // load() sets only Name and Experience, so CompletedLevelsId stays null until saved
-            // data replaces the player.
+            // load() sets fixed values until saved data replaces the player.
             ActualPlayer.load();  
           
             AddListeners();

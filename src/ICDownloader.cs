@@ -59,10 +59,10 @@ public class ICDownloader : MonoBehaviour
                 break;
             case downloadProcessStatus.Started:
                 
-                // The slider gets one step per package and the count of finished packages as its
-                // value, for example 2 of 5 packages done gives value 2 on a 5-step bar.
+                // The slider gets one step per package and the share of finished packages as its
+                // value, for example 2 of 5 packages done gives 0.4 on a 5-step bar.
                 ProgressBar.numberOfSteps = downloadManager.GetActiveDownloadInfo().downloadPackages.Count;
-                ProgressBar.sliderValue = downloadManager.GetActiveDownloadInfo().downloadedPackages.Count;
+                ProgressBar.sliderValue = (float)downloadManager.GetActiveDownloadInfo().downloadedPackages.Count / downloadManager.GetActiveDownloadInfo().downloadPackages.Count;
                     
                 Info.text = "Download in Progress... " + System.Environment.NewLine;
                 // actualPackage is read every tick while Started, so it has to be set for as long

@@ -65,13 +65,13 @@ public class Initializer : MonoBehaviour
 						Debugger.AddLog ("www is done? " + www.isDone);
 
 						byte[] imgData = www.bytes;						
-						string fullDataPath = DataManager.pathForDocumentsFile (Path.Combine (DataManager.BasePath + "initcontent", "/f5.jpg"));
+						string fullDataPath = DataManager.pathForDocumentsFile (Path.Combine (DataManager.BasePath + "initcontent", "f5.jpg"));
 						File.WriteAllBytes (fullDataPath, imgData);
 		
 						// The same downloaded image is also saved re-encoded as PNG beside the
 						// original file.
 						imgData = www.texture.EncodeToPNG();
-						string fullDataPathLevel = DataManager.pathForDocumentsFile (Path.Combine (DataManager.BasePath + "initcontent", "/f5.png"));
+						string fullDataPathLevel = DataManager.pathForDocumentsFile (Path.Combine (DataManager.BasePath + "initcontent", "f5.png"));
 						File.WriteAllBytes (fullDataPathLevel, imgData);
 				} catch (System.Exception ex) {
 						Debugger.AddLog ("Eccezione: " + ex.ToString ());

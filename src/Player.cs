@@ -27,6 +27,7 @@ public class Player
         {
             Name = "Test Player";
             Experience = 1;
+            CompletedLevelsId = new List<string>();
         }
 
         public void AddLevelCompleted(GameLevel level)

@@ -38,6 +38,11 @@ public class DataTests : GameTest
 
         Assert.Equal(42, GameState.ActualPlayer.Experience);
         Assert.Equal(new List<string> { "001" }, GameState.ActualPlayer.CompletedLevelsId);
+
+        Player fixedValues = new Player();
+        fixedValues.load();
+        fixedValues.AddLevelCompleted(new GameLevel { Id = "001" });
+        Assert.Equal(new List<string> { "001" }, fixedValues.CompletedLevelsId);
     }
 
     [Fact]

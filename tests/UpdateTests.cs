@@ -99,6 +99,7 @@ public class UpdateTests : GameTest
         Assert.False(GameObject.Find("Download"));
     }
 
+    /// <summary>A later update with a file the server lacks ends in error.</summary>
     [Fact]
     public void DownloadInstallsTheNewLevelAndBackReturnsToTheMenu()
     {
@@ -117,5 +118,14 @@ public class UpdateTests : GameTest
 
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.False(GameObject.Find("Update"));
+
+        serve("/updateVersion", "3");
+        serve("/endpoint.ep", "005;" + address + "/005.pack\n");
+        serve("/005.pack", address + "/005/missing.png\n");
+        EngineHost.LoadScene("Update");
+        EngineHost.Frame();
+        Run("click Download");
+
+        Assert.StartsWith("Download process terminated with errore!", info());
     }
 }

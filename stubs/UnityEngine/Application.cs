@@ -186,6 +186,7 @@ namespace UnityEngine
 
         public readonly string url;
         public readonly byte[] bytes = new byte[0];
+        public readonly string error;
 
         public WWW(string url)
         {
@@ -205,6 +206,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
+                error = e.Message;
                 Debug.LogWarning("WWW " + url + ": " + e.Message);
             }
         }
