@@ -165,8 +165,8 @@ public class ICPopupActivator : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Messages flagged contextual use the name they carry; the rest fall back to this component's
-	/// own inspector values.
+	/// Every message loads the name it carries; those not flagged contextual take this component's
+	/// own inspector flag.
 	/// </summary>
 	void activePopup(string PopUpName, bool isContextual){
 		
@@ -175,7 +175,7 @@ public class ICPopupActivator : MonoBehaviour {
             _isContextual = isContextual;
         }
 		else{
-			popUpName = this.PopUpName;
+			popUpName = PopUpName;
 			_isContextual = this.isContextual;
 		}
 		
@@ -194,8 +194,8 @@ public class ICPopupActivator : MonoBehaviour {
 	
 	void OnClick(){			
 		// Every activator in the scene listens to open_popup, so they all repopulate the same
-		// modal.
-		Messenger<string,bool>.Invoke (RegisteredEvents.open_popup.ToString(), popUpName, isContextual);
+		// modal with the name sent.
+		Messenger<string,bool>.Invoke (RegisteredEvents.open_popup.ToString(), PopUpName, isContextual);
     }
 	
 	void elementStateException(bool setVisible){

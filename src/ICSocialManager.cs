@@ -17,8 +17,7 @@ public static class ICSocialManager
     private static UILabel logLabel;
     
     /// <summary>
-    /// Finds the label named LogLabel on first use; if that object is absent, Find returns null and
-    /// the GetComponent call throws.
+    /// Finds the label named LogLabel on first use; if that object is absent, nothing is logged.
     /// </summary>
     static ICSocialManager()
     {
@@ -40,7 +39,11 @@ public static class ICSocialManager
         FacebookManager.facebookComposerCompletedEvent += facebookComposerCompletedEvent;
         FacebookManager.reauthorizationFailedEvent += reauthorizationFailedEvent;
         FacebookManager.reauthorizationSucceededEvent += reauthorizationSucceededEvent;
-        logLabel = GameObject.Find("LogLabel").GetComponent<UILabel>();
+        GameObject logObject = GameObject.Find("LogLabel");
+        if (logObject != null)
+        {
+            logLabel = logObject.GetComponent<UILabel>();
+        }
         FacebookAndroid.init();
     }
     
@@ -84,10 +87,16 @@ public static class ICSocialManager
         if (TwitterAndroid.isLoggedIn())
         {
             log("TW Already logged, post message -> " + twWaitingPost.Text);
-            // ImageName must be a readable file path; a post built with the text-only constructor
-            // has a null ImageName.
-            byte[] fileContent = File.ReadAllBytes(waitingPost.ImageName);
-            TwitterAndroid.postUpdateWithImage(twWaitingPost.Text, fileContent);
+            // A post built with the text-only constructor has no ImageName.
+            if (waitingPost.PostType == TWPostTypes.with_image)
+            {
+                byte[] fileContent = File.ReadAllBytes(waitingPost.ImageName);
+                TwitterAndroid.postUpdateWithImage(twWaitingPost.Text, fileContent);
+            }
+            else
+            {
+                TwitterAndroid.postUpdate(twWaitingPost.Text);
+            }
             twWaitingPost = null;
             return true;
         }
@@ -148,8 +157,19 @@ public static class ICSocialManager
         if (FBSessionValid())
         {
             log("FB Already logged, post message -> " + fbWaitingPost.Text);
-            byte[] fileContent = File.ReadAllBytes(waitingPost.ImageName);
-            Facebook.instance.postImage(fileContent, waitingPost.Text, completionHandler);
+            switch (waitingPost.PostType)
+            {
+                case FBPostTypes.with_image:
+                    byte[] fileContent = File.ReadAllBytes(waitingPost.ImageName);
+                    Facebook.instance.postImage(fileContent, waitingPost.Text, completionHandler);
+                    break;
+                case FBPostTypes.with_link:
+                    Facebook.instance.postMessageWithLinkAndLinkToImage(waitingPost.Text, waitingPost.Link, waitingPost.Title, waitingPost.PictureLink, waitingPost.Caption, completionHandler);
+                    break;
+                default:
+                    Facebook.instance.postMessage(waitingPost.Text, completionHandler);
+                    break;
+            }
             fbWaitingPost = null;
             return true;
         }
@@ -375,7 +395,7 @@ public class TWPost
 }
 
 /// <summary>
-/// A Facebook post; only Text and ImageName are used by FBSendPost.
+/// A Facebook post; PostType records which constructor built it.
 /// </summary>
 public class FBPost
 {

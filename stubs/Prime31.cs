@@ -1,7 +1,7 @@
 // Stand-in for Prime31's Facebook and Twitter plug-ins for Android (sign-in and posting services),
 // which are not available here. No network: a login or init asked for is granted on a later frame,
-// when its event fires; a post is kept in SocialPost.Sent with its text and image bytes, and its
-// completion is reported.
+// when its event fires; a post is kept in SocialPost.Sent with its text, link and image bytes, and
+// its completion is reported.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,7 +14,8 @@ namespace Prime31
 
         public string Network;
         public string Text;
-        public byte[] Image;
+        public string Link;
+        public byte[] Image = new byte[0];
     }
 
     public static class Utils
@@ -92,6 +93,18 @@ namespace Prime31
             SocialPost.Sent.Add(new SocialPost { Network = "Facebook", Text = message, Image = image });
             completionHandler(null, "posted");
         }
+
+        public void postMessage(string message, Action<string, object> completionHandler)
+        {
+            SocialPost.Sent.Add(new SocialPost { Network = "Facebook", Text = message });
+            completionHandler(null, "posted");
+        }
+
+        public void postMessageWithLinkAndLinkToImage(string message, string link, string linkName, string linkToImage, string caption, Action<string, object> completionHandler)
+        {
+            SocialPost.Sent.Add(new SocialPost { Network = "Facebook", Text = message, Link = link });
+            completionHandler(null, "posted");
+        }
     }
 
     public static class TwitterAndroidManager
@@ -138,6 +151,12 @@ namespace Prime31
         public static void postUpdateWithImage(string status, byte[] image)
         {
             SocialPost.Sent.Add(new SocialPost { Network = "Twitter", Text = status, Image = image });
+            EngineHost.OnNextFrame(() => TwitterAndroidManager.requestSucceeded("posted"));
+        }
+
+        public static void postUpdate(string status)
+        {
+            SocialPost.Sent.Add(new SocialPost { Network = "Twitter", Text = status });
             EngineHost.OnNextFrame(() => TwitterAndroidManager.requestSucceeded("posted"));
         }
     }

@@ -246,6 +246,7 @@ public class JobTests : GameTest
         Assert.Same(sound.AudioMainMusic, sound.audio.clip);
     }
 
+    /// <summary>Posts built without a picture are sent as text, or as text with a link.</summary>
     [Fact]
     public void ShareButtonsPostTheSummaryAndIconOnceLoggedIn()
     {
@@ -263,6 +264,15 @@ public class JobTests : GameTest
         Assert.All(SocialPost.Sent, p => Assert.Equal(icon, p.Image));
         Assert.Contains("Level difficulty: EASY (30 pieces)", SocialPost.Sent[0].Text);
         Assert.Contains("Time:" + Text("LevelTime"), SocialPost.Sent[1].Text);
+
+        SocialPost.Sent.Clear();
+        ICSocialManager.FBSendPost(new FBPost("Text only"));
+        ICSocialManager.FBSendPost(new FBPost("With a link", "Title", "http://www.example.org", "Caption", "http://www.example.org/icon.png"));
+        ICSocialManager.TWSendPost(new TWPost("Tweet only"));
+
+        Assert.Equal(new[] { "Text only", "With a link", "Tweet only" }, SocialPost.Sent.Select(p => p.Text));
+        Assert.Equal("http://www.example.org", SocialPost.Sent[1].Link);
+        Assert.All(SocialPost.Sent, p => Assert.Empty(p.Image));
     }
 
     [Fact]
@@ -294,13 +304,16 @@ public class JobTests : GameTest
     }
 
     /// <summary>
-    /// The Info popup with its text, picture and link; then a level's credits, which have neither.
+    /// The Info popup with its text, picture and link, whatever other activators the scene holds;
+    /// then a level's credits, which have neither.
     /// </summary>
     [Fact]
     public void InfoAndLevelCreditsPopupsShowTheirOwnContent()
     {
         StartGame();
         UITexture picture = GameObject.Find("ModalImage").GetComponent<UITexture>();
+        new GameObject("Other Info").AddComponent<ICPopupActivator>().PopUpName = "error";
+        EngineHost.Frame();
 
         Run("click Info");
         Assert.True(Shown("Modal"));
